@@ -30,11 +30,7 @@ public class ColorInterpolator
         Interpolate (0);
     }
     
-    /// <summary>
-    /// Typed as Vector2, so only r and g pass through this property; the setter leaves b and a as
-    /// zero and the getter drops them.
-    /// </summary>
-    public Vector2 Target
+    public Vector4 Target
     {
         get
         {

@@ -8,8 +8,7 @@ public static class TSUtils
 		float stopRadiusSq = stopRadius * stopRadius;
 		
 		Vector2 endPos = start;
-		// Steps with Physics2D.gravity; the gravity argument is not used.
-		Vector2 velocityStep = Physics2D.gravity * iterationTime;
+		Vector2 velocityStep = gravity * iterationTime;
 		int count = 0;
 		for( int i = 0; i < iterations; i++ )
 		{
