@@ -1,5 +1,13 @@
 using UnityEngine;
 
+public enum CardinalDirection
+{
+	UP,
+	DOWN,
+	RIGHT,
+	LEFT
+}
+
 public class CardinalDirectionHelper
 {
 	/// <summary>
