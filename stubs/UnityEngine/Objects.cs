@@ -70,6 +70,8 @@ namespace UnityEngine
 
 		public void SetActive( bool value )
 		{
+			if( destroyed )
+				throw new System.InvalidOperationException( "The GameObject " + name + " has been destroyed." );
 			if( value == active )
 				return;
 			active = value;
