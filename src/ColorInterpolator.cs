@@ -39,7 +39,7 @@ public class ColorInterpolator
         set
         { 
             m_TargetValue = value;
-            m_Direction = m_TargetValue - m_CurrentValue;
+            m_Direction = m_TargetValue - m_InitialValue;
         }
     }
 

@@ -69,11 +69,11 @@ public class Poly2D
 				float c = ( firstP - p3).magnitude;
 				
 				float s = (a + b + c) * 0.5f;
-				// Rounding can make this slightly negative for flat triangles, and Sqrt then gives
-				// NaN.
+				// Rounding can make this slightly negative for flat triangles, so it is held at zero
+				// before Sqrt.
 				float finalS = s * (s-a) * (s-b) * (s-c);
 				
-				float area = Mathf.Sqrt( finalS );
+				float area = Mathf.Sqrt( Mathf.Max( 0, finalS ) );
 				fTotalArea += area;
 			}
 			

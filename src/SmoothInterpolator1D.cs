@@ -32,7 +32,8 @@ public class SmoothInterpolator1D
 
 	/// <summary>
 	/// Derives elapsed time from where current lies between initial and target, e.g. initial 0,
-	/// current 5, target 10, total 2 gives time 1. Equal initial and target divide by zero.
+	/// current 5, target 10, total 2 gives time 1. Equal initial and target count as already at the
+	/// end.
 	/// </summary>
 	public void Setup( float initial, float current, float target, float total_interp_time, INTERP itype = INTERP.Linear )
 	{
@@ -43,7 +44,7 @@ public class SmoothInterpolator1D
 		m_CurrentValue = current;
         m_DelayTime = 0;
 
-		float t = (m_CurrentValue - m_InitialValue) / (m_TargetValue - m_InitialValue);
+		float t = m_TargetValue != m_InitialValue ? (m_CurrentValue - m_InitialValue) / (m_TargetValue - m_InitialValue) : 1;
 		m_CurrentTime = t * m_TotalTime;
 	}
 

@@ -36,7 +36,7 @@ public class SmoothInterpolator2D
 	
 	/// <summary>
 	/// Elapsed time comes from distance along the path, so a current point off the line still gets
-	/// a time by its distance alone. Equal initial and target divide by zero.
+	/// a time by its distance alone. Equal initial and target count as already at the end.
 	/// </summary>
 	public void Setup( Vector2 initial, Vector2 current, Vector2 target, float total_interp_time, INTERP itype = INTERP.Linear )
 	{
@@ -49,19 +49,19 @@ public class SmoothInterpolator2D
 
 		float mag_current = (m_CurrentValue - m_InitialValue).magnitude;
 		float mag_target = m_Direction.magnitude;
-		float t = mag_current / mag_target;
+		float t = mag_target > 0 ? mag_current / mag_target : 1;
 		m_CurrentTime = t * m_TotalTime;
 	}
 
 	public Vector2 Target
 	{
 		get { return m_TargetValue; }
-		// Direction is rebuilt from the current value while m_InitialValue is unchanged, so later
-		// steps start at the old initial point but travel toward the new target.
+		// Direction is rebuilt from m_InitialValue, so later steps run from the initial point to the
+		// new target.
 		set
         { 
             m_TargetValue = value;
-            m_Direction = m_TargetValue - m_CurrentValue;
+            m_Direction = m_TargetValue - m_InitialValue;
         }
 	}
 

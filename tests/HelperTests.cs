@@ -66,6 +66,12 @@ public class HelperTests
 		two.Setup( Vector2.zero, new Vector2( 5, 0 ), new Vector2( 10, 0 ), 2 );
 		two.Interpolate( 0.5f );
 		Assert.Equal( 7.5f, two.GetValue().x );
+		one.Setup( 5, 5, 5, 1 );
+		Assert.True( one.Interpolate( 0.1f ) );
+		Assert.Equal( 5f, one.GetValue() );
+		two.Setup( Vector2.up, Vector2.up, Vector2.up, 1 );
+		Assert.True( two.Interpolate( 0.1f ) );
+		Assert.Equal( Vector2.up, two.GetValue() );
 	}
 
 	[Fact]
@@ -82,6 +88,14 @@ public class HelperTests
 		color.Interpolate( 0.5f );
 		Assert.Equal( 0.5f, color.GetValue().b );
 		Assert.Equal( 0.5f, color.GetValue().a );
+		color.Target = new Vector4( 1, 1, 1, 1 );
+		color.Interpolate( 0.25f );
+		Assert.Equal( 0.75f, color.GetValue().b );
+		two.Setup( Vector2.zero, new Vector2( 10, 0 ), 1 );
+		two.Interpolate( 0.5f );
+		two.Target = new Vector2( 10, 10 );
+		two.Interpolate( 0.25f );
+		Assert.Equal( new Vector2( 7.5f, 7.5f ), two.GetValue() );
 	}
 
 	[Fact]
@@ -111,6 +125,12 @@ public class HelperTests
 		square.Grow( Mathf.Sqrt( 2 ) );
 		Assert.Equal( 36f, square.Area, Precision );
 		Assert.True( square.Contains( new Vector2( -0.5f, 4.5f ) ) );
+		Poly2D flat_fan = new Poly2D();
+		flat_fan.AddVert( new Vector2( 0, 0 ) );
+		flat_fan.AddVert( new Vector2( 3, 3 ) );
+		flat_fan.AddVert( new Vector2( 3.5f, 3.5f ) );
+		flat_fan.AddVert( new Vector2( 4, 0 ) );
+		Assert.Equal( 7f, flat_fan.Area, Precision );
 	}
 
 	[Fact]
