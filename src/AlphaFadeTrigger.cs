@@ -6,11 +6,11 @@ using UnityEngine;
 /// </summary>
 public class AlphaFadeTrigger : MonoBehaviour
 {
-	private AlphaFadeTrigger.FadeState fade_state = AlphaFadeTrigger.FadeState.VISIBLE;
+	private FadeState fade_state = FadeState.VISIBLE;
 
 	private bool bTriggeredOnlyFade;
 
-	public AlphaFadeTrigger.FadeStrategy fade_strategy;
+	public FadeStrategy fade_strategy;
 
 	/// <summary>
 	/// Counts overlapping Spider colliders so several touching at once keep the trigger held until
@@ -26,18 +26,17 @@ public class AlphaFadeTrigger : MonoBehaviour
 
 	private void Start()
 	{
-		AlphaFadeTrigger.FadeStrategy fadeStrategy = this.fade_strategy;
-		if (fadeStrategy == AlphaFadeTrigger.FadeStrategy.FADE_IN_WHEN_COLLIDING || fadeStrategy == AlphaFadeTrigger.FadeStrategy.FADE_IN_WHEN_COLLIDING_PERMANENT)
+		if (this.fade_strategy == FadeStrategy.FADE_IN_WHEN_COLLIDING || this.fade_strategy == FadeStrategy.FADE_IN_WHEN_COLLIDING_PERMANENT)
 		{
 			// Fade-in strategies start fully transparent with no motion pending; fade-out
 			// strategies start opaque.
 			this.alpha_interp.Setup(0f, 0f, 0f, INTERP.Linear, 0f);
-			this.fade_state = AlphaFadeTrigger.FadeState.INVISIBLE;
+			this.fade_state = FadeState.INVISIBLE;
 		}
-		else if (fadeStrategy == AlphaFadeTrigger.FadeStrategy.FADE_OUT_WHEN_COLLIDING || fadeStrategy == AlphaFadeTrigger.FadeStrategy.FADE_OUT_WHEN_COLLIDING_PERMANENT)
+		else if (this.fade_strategy == FadeStrategy.FADE_OUT_WHEN_COLLIDING || this.fade_strategy == FadeStrategy.FADE_OUT_WHEN_COLLIDING_PERMANENT)
 		{
 			this.alpha_interp.Setup(1f, 1f, 0f, INTERP.Linear, 0f);
-			this.fade_state = AlphaFadeTrigger.FadeState.VISIBLE;
+			this.fade_state = FadeState.VISIBLE;
 		}
 	}
 
@@ -45,50 +44,50 @@ public class AlphaFadeTrigger : MonoBehaviour
 	{
 		// Advances the fade every frame; the returned flag is used only while a fade is in
 		// progress.
-		bool flag = this.alpha_interp.Interpolate(Time.deltaTime);
+		bool bFadeDone = this.alpha_interp.Interpolate(Time.deltaTime);
 		switch (this.fade_state)
 		{
-		case AlphaFadeTrigger.FadeState.FADING_OUT:
+		case FadeState.FADING_OUT:
 			// A reversal restarts from the current alpha, so turning back halfway takes the full
 			// fade_in_time over a shorter distance.
 			if (this.ShouldFadeIn())
 			{
 				this.alpha_interp.Setup(this.alpha_interp.GetValue(), 1f, this.fade_in_time, INTERP.Linear, 0f);
-				this.fade_state = AlphaFadeTrigger.FadeState.FADING_IN;
+				this.fade_state = FadeState.FADING_IN;
 			}
-			if (flag)
+			if (bFadeDone)
 			{
 				// A one-time fade ends in FINISHED, which no case handles, so the object never
 				// reacts again.
 				if (this.bTriggeredOnlyFade)
 				{
-					this.fade_state = AlphaFadeTrigger.FadeState.FINISHED;
+					this.fade_state = FadeState.FINISHED;
 				}
 				else
 				{
-					this.fade_state = AlphaFadeTrigger.FadeState.INVISIBLE;
+					this.fade_state = FadeState.INVISIBLE;
 				}
 			}
 			break;
-		case AlphaFadeTrigger.FadeState.FADING_IN:
+		case FadeState.FADING_IN:
 			if (this.ShouldFadeOut())
 			{
 				this.alpha_interp.Setup(this.alpha_interp.GetValue(), 0f, this.fade_out_time, INTERP.Linear, 0f);
-				this.fade_state = AlphaFadeTrigger.FadeState.FADING_OUT;
+				this.fade_state = FadeState.FADING_OUT;
 			}
-			if (flag)
+			if (bFadeDone)
 			{
 				if (this.bTriggeredOnlyFade)
 				{
-					this.fade_state = AlphaFadeTrigger.FadeState.FINISHED;
+					this.fade_state = FadeState.FINISHED;
 				}
 				else
 				{
-					this.fade_state = AlphaFadeTrigger.FadeState.VISIBLE;
+					this.fade_state = FadeState.VISIBLE;
 				}
 			}
 			break;
-		case AlphaFadeTrigger.FadeState.INVISIBLE:
+		case FadeState.INVISIBLE:
 			if (this.ShouldFadeIn())
 			{
 				if (this.IsOneTimeFadeStrategy())
@@ -98,10 +97,10 @@ public class AlphaFadeTrigger : MonoBehaviour
 					this.bTriggeredOnlyFade = true;
 				}
 				this.alpha_interp.Setup(this.alpha_interp.GetValue(), 1f, this.fade_in_time, INTERP.Linear, 0f);
-				this.fade_state = AlphaFadeTrigger.FadeState.FADING_IN;
+				this.fade_state = FadeState.FADING_IN;
 			}
 			break;
-		case AlphaFadeTrigger.FadeState.VISIBLE:
+		case FadeState.VISIBLE:
 			if (this.ShouldFadeOut())
 			{
 				if (this.IsOneTimeFadeStrategy())
@@ -109,7 +108,7 @@ public class AlphaFadeTrigger : MonoBehaviour
 					this.bTriggeredOnlyFade = true;
 				}
 				this.alpha_interp.Setup(this.alpha_interp.GetValue(), 0f, this.fade_out_time, INTERP.Linear, 0f);
-				this.fade_state = AlphaFadeTrigger.FadeState.FADING_OUT;
+				this.fade_state = FadeState.FADING_OUT;
 			}
 			break;
 		}
@@ -125,14 +124,13 @@ public class AlphaFadeTrigger : MonoBehaviour
 		{
 			return false;
 		}
-		AlphaFadeTrigger.FadeStrategy fadeStrategy = this.fade_strategy;
-		if (fadeStrategy != AlphaFadeTrigger.FadeStrategy.FADE_IN_WHEN_COLLIDING)
+		if (this.fade_strategy != FadeStrategy.FADE_IN_WHEN_COLLIDING)
 		{
-			if (fadeStrategy != AlphaFadeTrigger.FadeStrategy.FADE_IN_WHEN_COLLIDING_PERMANENT)
+			if (this.fade_strategy != FadeStrategy.FADE_IN_WHEN_COLLIDING_PERMANENT)
 			{
-				if (fadeStrategy != AlphaFadeTrigger.FadeStrategy.FADE_OUT_WHEN_COLLIDING)
+				if (this.fade_strategy != FadeStrategy.FADE_OUT_WHEN_COLLIDING)
 				{
-					if (fadeStrategy != AlphaFadeTrigger.FadeStrategy.FADE_OUT_WHEN_COLLIDING_PERMANENT)
+					if (this.fade_strategy != FadeStrategy.FADE_OUT_WHEN_COLLIDING_PERMANENT)
 					{
 						return false;
 					}
@@ -157,14 +155,13 @@ public class AlphaFadeTrigger : MonoBehaviour
 		{
 			return false;
 		}
-		AlphaFadeTrigger.FadeStrategy fadeStrategy = this.fade_strategy;
-		if (fadeStrategy != AlphaFadeTrigger.FadeStrategy.FADE_IN_WHEN_COLLIDING)
+		if (this.fade_strategy != FadeStrategy.FADE_IN_WHEN_COLLIDING)
 		{
-			if (fadeStrategy != AlphaFadeTrigger.FadeStrategy.FADE_IN_WHEN_COLLIDING_PERMANENT)
+			if (this.fade_strategy != FadeStrategy.FADE_IN_WHEN_COLLIDING_PERMANENT)
 			{
-				if (fadeStrategy != AlphaFadeTrigger.FadeStrategy.FADE_OUT_WHEN_COLLIDING)
+				if (this.fade_strategy != FadeStrategy.FADE_OUT_WHEN_COLLIDING)
 				{
-					if (fadeStrategy != AlphaFadeTrigger.FadeStrategy.FADE_OUT_WHEN_COLLIDING_PERMANENT)
+					if (this.fade_strategy != FadeStrategy.FADE_OUT_WHEN_COLLIDING_PERMANENT)
 					{
 						return false;
 					}
@@ -185,7 +182,7 @@ public class AlphaFadeTrigger : MonoBehaviour
 
 	private bool IsOneTimeFadeStrategy()
 	{
-		return this.fade_strategy == AlphaFadeTrigger.FadeStrategy.FADE_OUT_WHEN_COLLIDING_PERMANENT || this.fade_strategy == AlphaFadeTrigger.FadeStrategy.FADE_IN_WHEN_COLLIDING_PERMANENT;
+		return this.fade_strategy == FadeStrategy.FADE_OUT_WHEN_COLLIDING_PERMANENT || this.fade_strategy == FadeStrategy.FADE_IN_WHEN_COLLIDING_PERMANENT;
 	}
 
 	private void OnTriggerEnter2D(Collider2D other)
