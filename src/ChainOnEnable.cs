@@ -11,13 +11,13 @@ public class ChainOnEnable : MonoBehaviour
 	/// </summary>
 	private void OnEnable()
 	{
-		foreach (GameObject gameObject in this.to_enable)
+		foreach (GameObject obj in this.to_enable)
 		{
-			gameObject.SetActive(true);
+			obj.SetActive(true);
 		}
-		foreach (GameObject gameObject2 in this.to_disable)
+		foreach (GameObject obj in this.to_disable)
 		{
-			gameObject2.SetActive(false);
+			obj.SetActive(false);
 		}
 	}
 }

@@ -7,6 +7,6 @@ public class DestroyOnEnable : MonoBehaviour
 	/// </summary>
 	private void OnEnable()
 	{
-		Object.Destroy(base.gameObject);
+		Object.Destroy(gameObject);
 	}
 }

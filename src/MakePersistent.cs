@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class MakePersistent : MonoBehaviour
@@ -11,31 +10,31 @@ public class MakePersistent : MonoBehaviour
 	{
 		// Untagged objects skip the duplicate check. The search includes this object, so more than
 		// one match means another copy exists.
-		if (this.DestroySelfIfTagAlreadyExists && base.gameObject.tag.Length > 0)
+		if (this.DestroySelfIfTagAlreadyExists && gameObject.tag.Length > 0)
 		{
-			GameObject[] array = GameObject.FindGameObjectsWithTag(base.gameObject.tag);
-			if (array.Length > 1)
+			GameObject[] tagged = GameObject.FindGameObjectsWithTag(gameObject.tag);
+			if (tagged.Length > 1)
 			{
 				// Immediate destroy keeps this copy from being found by later Awake searches in
 				// the same load.
-				UnityEngine.Object.DestroyImmediate(base.gameObject);
+				Object.DestroyImmediate(gameObject);
 				return;
 			}
 		}
 		if (this.IsChildOfPersistentRoot)
 		{
-			GameObject gameObject = GameObject.FindGameObjectWithTag("MasterPrefabsRoot");
-			if (gameObject == null)
+			GameObject root = GameObject.FindGameObjectWithTag("MasterPrefabsRoot");
+			if (root == null)
 			{
-				gameObject = new GameObject();
-				gameObject.name = "_MasterPrefabsRoot";
-				gameObject.tag = "MasterPrefabsRoot";
+				root = new GameObject();
+				root.name = "_MasterPrefabsRoot";
+				root.tag = "MasterPrefabsRoot";
 				// The created root also persists; its MakePersistent runs Awake and survives
 				// loads.
-				gameObject.AddComponent<MakePersistent>();
+				root.AddComponent<MakePersistent>();
 			}
-			base.transform.parent = gameObject.transform;
+			transform.parent = root.transform;
 		}
-		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+		Object.DontDestroyOnLoad(gameObject);
 	}
 }
