@@ -147,8 +147,8 @@ public class Poly2D
 		  	cur.y = pt.y - m_Verts[i].y;
 	
 		  	float dot = Vector2.Dot(cur, normal);
-		  	// The 0.0001 tolerance keeps points lying on an edge counted as inside.
-		  	if (dot < -0.0001f)
+		  	// The SMALL_FLOAT tolerance keeps points lying on an edge counted as inside.
+		  	if (dot < -TSMath.SMALL_FLOAT)
 		  	{ 
 		    	return false;
 		  	}

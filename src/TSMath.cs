@@ -5,9 +5,9 @@ public static class TSMath
 	// general floating point error margin used for numeric stability checks
 	public const float SMALL_FLOAT = 0.0001f;
 	/// <summary>
-	/// About SMALL_FLOAT squared, for comparisons against squared lengths.
+	/// SMALL_FLOAT squared, for comparisons against squared lengths.
 	/// </summary>
-	public const float SMALL_FLOAT_SQ = 9.999999e-09f;
+	public const float SMALL_FLOAT_SQ = SMALL_FLOAT * SMALL_FLOAT;
 
 	public static bool IsEqual( Vector3 v1, Vector3 v2, float delta = SMALL_FLOAT )
 	{
